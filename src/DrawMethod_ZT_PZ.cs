@@ -54,18 +54,18 @@ namespace DrawMethod_ZT_PZ
                     angle_bei_2 -= Math.PI;
                 }
 
-                // The x1 - x test is applied again here on top of the already adjusted angle_bei,
-                // so rotateAngle moves by 2π in total.
+                // The x1 - x test is applied again here and turns angle_bei's π back, so each
+                // rotateAngle keeps its unflipped value and the middle section's average stays true.
                 double rotateAngle = angle_bei + angle - Math.PI / 2;
                 if (x1 - x > 0)
                 {
-                    rotateAngle -= Math.PI;
+                    rotateAngle += Math.PI;
                 }
 
                 double rotateAngle2 = angle_bei_2 + angle - Math.PI / 2;
                 if (x2 - x1 > 0)
                 {
-                    rotateAngle2 -= Math.PI;
+                    rotateAngle2 += Math.PI;
                 }
 
 

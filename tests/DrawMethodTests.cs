@@ -35,6 +35,11 @@ public class DrawMethodTests
         Assert.All(solid.Outlines, o => Assert.Equal(4, o.Length));
         Assert.Equal(s.Concat(d.Select(e => new KeyValuePair<string, string>(e.Key, e.Value.ToString()))).OrderBy(e => e.Key), solid.XData.OrderBy(e => e.Key));
         Assert.Equal(new[] { 255, 0, 0 }, solid.Color);
+        // With X_2 back at 0 only the first X test holds; all three sections still face one way.
+        CCreateObject.Drawing.Clear();
+        d["X_2"] = 0;
+        Plugin.DrawMethod().Item2(s, d, new List<ulong>());
+        Assert.All(CCreateObject.Drawing.Values.Single().Outlines, o => Assert.Equal(4 * Math.Cos(0.5), o[3].X - o[0].X, 9));
     }
 
     [Fact]
