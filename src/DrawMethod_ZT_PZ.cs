@@ -24,19 +24,19 @@ namespace DrawMethod_ZT_PZ
 
                 // Converts P_0 (degrees) to a radian tilt scaled by cos(angle - π/2), which equals
                 // sin(angle); P_0 = 10 at a right deflection of 90° gives about -0.1745.
-                double falg = -d["P_0"] * Math.Cos(angle - Math.PI / 2) * Math.PI / 180;
+                double tilt = -d["P_0"] * Math.Cos(angle - Math.PI / 2) * Math.PI / 180;
                 double y = d["Y_0"], x = d["X_0"], z = d["Z_0"];
                 double angle_bei = d["北偏角_0"];
                 double angle2 = d["W_0"];
                 double w1 = d["W1_0"], w2 = d["W2_0"];
 
-                double falg1 = -d["P_1"] * Math.Cos(angle - Math.PI / 2) * Math.PI / 180;
+                double tilt1 = -d["P_1"] * Math.Cos(angle - Math.PI / 2) * Math.PI / 180;
                 double y1 = d["Y_1"], x1 = d["X_1"], z1 = d["Z_1"];
                 double angle2_1 = d["W_1"], angle_bei_1 = d["北偏角_1"];
                 double w1_1 = d["W1_1"], w2_1 = d["W2_1"];
 
 
-                double falg2 = -d["P_2"] * Math.Cos(angle - Math.PI / 2) * Math.PI / 180;
+                double tilt2 = -d["P_2"] * Math.Cos(angle - Math.PI / 2) * Math.PI / 180;
                 double y2 = d["Y_2"], x2 = d["X_2"], z2 = d["Z_2"];
                 double angle_bei_2 = d["北偏角_2"];
                 double w2_2 = d["W2_2"], angle2_2 = d["W_2"];
@@ -71,13 +71,13 @@ namespace DrawMethod_ZT_PZ
 
                 // Closed four-point outline in the XZ plane. X is divided by sin(angle), so a
                 // right deflection of 0 or 180 degrees divides by zero. The Z offsets follow the
-                // tilt falg, and the depth is H / cos(falg).
+                // tilt, and the depth is H / cos(tilt).
                 Point[] pline1 = new Point[]
                 {
-                    new Point((-w1) / Math.Sin(angle), 0, (-w1) / Math.Sin(angle) * Math.Tan(falg)),
-                    new Point((-w1) / Math.Sin(angle), 0, (-H) / Math.Cos(falg) - w1/ Math.Sin(angle) * Math.Tan(falg)),
-                    new Point((-w1 + w2) / Math.Sin(angle), 0, (-H) / Math.Cos(falg) + (-(w1 - w2) / Math.Sin(angle) * Math.Tan(falg))),
-                  new Point((-w1 + w2) / Math.Sin(angle), 0, ( - (w1 - w2) / Math.Sin(angle) * Math.Tan(falg)))
+                    new Point((-w1) / Math.Sin(angle), 0, (-w1) / Math.Sin(angle) * Math.Tan(tilt)),
+                    new Point((-w1) / Math.Sin(angle), 0, (-H) / Math.Cos(tilt) - w1/ Math.Sin(angle) * Math.Tan(tilt)),
+                    new Point((-w1 + w2) / Math.Sin(angle), 0, (-H) / Math.Cos(tilt) + (-(w1 - w2) / Math.Sin(angle) * Math.Tan(tilt))),
+                  new Point((-w1 + w2) / Math.Sin(angle), 0, ( - (w1 - w2) / Math.Sin(angle) * Math.Tan(tilt)))
                 };
 
                 // CreatePline takes the first element by ref together with the count, so the array
@@ -91,10 +91,10 @@ namespace DrawMethod_ZT_PZ
 
                 Point[] pline1_2 = new Point[]
                 {
-                    new Point((-w1_1) / Math.Sin(angle), 0, (-w1_1) / Math.Sin(angle) * Math.Tan(falg1)),
-                    new Point((-w1_1) / Math.Sin(angle), 0, (-H) / Math.Cos(falg1) - w1_1/ Math.Sin(angle) * Math.Tan(falg1)),
-                    new Point((-w1_1 + w2_1) / Math.Sin(angle), 0, (-H) / Math.Cos(falg1) + (-(w1_1 - w2_1) / Math.Sin(angle) * Math.Tan(falg1))),
-                    new Point((-w1_1 + w2_1) / Math.Sin(angle), 0, (-(w1_1 - w2_1) / Math.Sin(angle) * Math.Tan(falg1)))
+                    new Point((-w1_1) / Math.Sin(angle), 0, (-w1_1) / Math.Sin(angle) * Math.Tan(tilt1)),
+                    new Point((-w1_1) / Math.Sin(angle), 0, (-H) / Math.Cos(tilt1) - w1_1/ Math.Sin(angle) * Math.Tan(tilt1)),
+                    new Point((-w1_1 + w2_1) / Math.Sin(angle), 0, (-H) / Math.Cos(tilt1) + (-(w1_1 - w2_1) / Math.Sin(angle) * Math.Tan(tilt1))),
+                    new Point((-w1_1 + w2_1) / Math.Sin(angle), 0, (-(w1_1 - w2_1) / Math.Sin(angle) * Math.Tan(tilt1)))
                 };
                 var id1_2 = CCreateObject.CreatePline(ref pline1_2[0], pline1_2.Length, true);
                 //旋转并平移到指定位置
@@ -104,10 +104,10 @@ namespace DrawMethod_ZT_PZ
 
                 Point[] pline3 = new Point[]
                 {
-                    new Point((-w1_2) / Math.Sin(angle), 0, (-w1_2) / Math.Sin(angle) * Math.Tan(falg2)),
-                    new Point((-w1_2) / Math.Sin(angle), 0, (-H) / Math.Cos(falg2) - w1_2/ Math.Sin(angle) * Math.Tan(falg2)),
-                    new Point((-w1_2 + w2_2) / Math.Sin(angle), 0, (-H) / Math.Cos(falg2) + (-(w1_2 - w2_2) / Math.Sin(angle) * Math.Tan(falg2))),
-                    new Point((-w1_2 + w2_2) / Math.Sin(angle), 0, (-(w1_2 - w2_2) / Math.Sin(angle) * Math.Tan(falg2))),
+                    new Point((-w1_2) / Math.Sin(angle), 0, (-w1_2) / Math.Sin(angle) * Math.Tan(tilt2)),
+                    new Point((-w1_2) / Math.Sin(angle), 0, (-H) / Math.Cos(tilt2) - w1_2/ Math.Sin(angle) * Math.Tan(tilt2)),
+                    new Point((-w1_2 + w2_2) / Math.Sin(angle), 0, (-H) / Math.Cos(tilt2) + (-(w1_2 - w2_2) / Math.Sin(angle) * Math.Tan(tilt2))),
+                    new Point((-w1_2 + w2_2) / Math.Sin(angle), 0, (-(w1_2 - w2_2) / Math.Sin(angle) * Math.Tan(tilt2))),
                 };
 
                 var id3 = CCreateObject.CreatePline(ref pline3[0], pline3.Length, true);
