@@ -136,11 +136,10 @@ namespace DrawMethod_ZT_PZ
                     Tools.AddXData(id, item.Key, item.Value.ToString());
                 }
 
-                var c1 = new System.Web.UI.WebControls.WebColorConverter();
                 // Throws if the string map has no "color" key; the value must be a name or form
                 // that WebColorConverter parses.
-                var c2 = (System.Drawing.Color)c1.ConvertFromString(s["color"]);
-                Tools.SetObjectColor(id, (int)c2.R, (int)c2.G, (int)c2.B);
+                var color = (System.Drawing.Color)new System.Web.UI.WebControls.WebColorConverter().ConvertFromString(s["color"]);
+                Tools.SetObjectColor(id, color.R, color.G, color.B);
             };
             return (strs, action);
         }
